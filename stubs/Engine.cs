@@ -40,6 +40,12 @@ namespace UnityEngine
 			Reachability = NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		}
 
+		// A prefab asset: an object outside the scene, for Instantiate to copy.
+		public static GameObject Prefab(string name)
+		{
+			return new GameObject(name, false);
+		}
+
 		// All objects go, static values stay, and the named scene is built.
 		public static void LoadScene(string name)
 		{
