@@ -337,6 +337,12 @@ public class LevelScript : MonoBehaviour {
 	}
 	private void ShowNameAndArrow(int rep)
 	{
+		// The 3D buttons go to the edges of the main camera's view, clear of the preview cameras'
+		// rects, so a tap on a button is not also read as a preview tap.
+		MenuLeftObj = (GameObject)Instantiate(Resources.Load("Level/pblv_left"), Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.05f, Screen.height*0.5f, 10.0f)), Quaternion.identity);
+		MenuRightObj = (GameObject)Instantiate(Resources.Load("Level/pblv_right"), Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.95f, Screen.height*0.5f, 10.0f)), Quaternion.identity);
+		MenuRandomObj = (GameObject)Instantiate(Resources.Load("Level/pblv_random"), Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.5f, Screen.height*0.95f, 10.0f)), Quaternion.identity);
+		MenuHomeObj = (GameObject)Instantiate(Resources.Load("Level/pblv_menu"), Camera.main.ScreenToWorldPoint(new Vector3(Screen.width*0.5f, Screen.height*0.05f, 10.0f)), Quaternion.identity);
 	}
 	
 	private Vector2 firstPressPos;
