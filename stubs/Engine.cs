@@ -24,13 +24,14 @@ namespace UnityEngine
 		internal static string pendingScene;
 		static readonly List<KeyValuePair<float, Object>> destroys = new List<KeyValuePair<float, Object>>();
 
-		// Everything back to a fresh start: no objects, no saved values, the clock at 0.
+		// Everything back to a fresh start: no objects (the old ones destroyed), no saved values, the clock at 0.
 		public static void Reset(int width, int height)
 		{
 			Screen.width = width;
 			Screen.height = height;
 			Time.deltaTime = 0.02f;
 			Time.time = 0f;
+			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear();
 			destroys.Clear();
 			PlayerPrefs.values.Clear();
@@ -46,9 +47,10 @@ namespace UnityEngine
 			return new GameObject(name, false);
 		}
 
-		// All objects go, static values stay, and the named scene is built.
+		// All objects go, destroyed, static values stay, and the named scene is built.
 		public static void LoadScene(string name)
 		{
+			foreach (GameObject go in objects) go.destroyed = true;
 			objects.Clear();
 			destroys.Clear();
 			pendingScene = null;
@@ -125,8 +127,8 @@ namespace UnityEngine
 		static void Remove(Object obj)
 		{
 			Component c = obj as Component;
-			if (c != null && !(c is Transform)) { c.gameObject.components.Remove(c); return; }
-			GameObject go = c != null ? c.gameObject : (GameObject)obj;
+			if (c is Component && !(c is Transform)) { c.gameObject.components.Remove(c); return; }
+			GameObject go = c is Component ? c.gameObject : (GameObject)obj;
 			foreach (Transform child in go.transform.children.ToArray()) Remove(child.gameObject);
 			go.destroyed = true;
 			go.transform.parent = null;

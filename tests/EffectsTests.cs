@@ -8,9 +8,15 @@ public class EffectsTests
 	[Fact]
 	public void ExplosionPlacesACopyRemovedAfterItsLifetime()
 	{
-		SpecialEffectsScript.Instance = null;
+		StringWriter log = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(log);
 		Scene.Open("MainGame");
 		Engine.Frame();
+		Program.Button("OnButtonAgain");
+		Engine.Frame();
+		Console.SetOut(stdout);
+		Assert.DoesNotContain("Multiple instances", log.ToString());
 		SpecialEffectsScript effects = SpecialEffectsScript.Instance;
 		Renderer renderer = effects.fireEffect.GetComponent<Renderer>();
 		Assert.Equal("Galaxy", renderer.sortingLayerName);
@@ -23,8 +29,6 @@ public class EffectsTests
 		Engine.Wait(0.2f);
 		Assert.False(Scene.Shown("Explosion(Clone)"));
 
-		StringWriter log = new StringWriter();
-		TextWriter stdout = Console.Out;
 		Console.SetOut(log);
 		new GameObject("Second").AddComponent<SpecialEffectsScript>().fireEffect = effects.fireEffect;
 		Engine.Frame();
