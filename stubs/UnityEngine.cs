@@ -116,12 +116,12 @@ namespace UnityEngine
 	{
 		public virtual string name { get; set; }
 		// Destroyed, and so equal to null, as in Unity.
-		internal virtual bool destroyedNow { get { return false; } }
+		internal virtual bool Destroyed { get { return false; } }
 
 		public static bool operator ==(Object a, Object b)
 		{
-			if (ReferenceEquals(b, null)) return ReferenceEquals(a, null) || a.destroyedNow;
-			return ReferenceEquals(a, null) ? b.destroyedNow : ReferenceEquals(a, b);
+			if (ReferenceEquals(b, null)) return ReferenceEquals(a, null) || a.Destroyed;
+			return ReferenceEquals(a, null) ? b.Destroyed : ReferenceEquals(a, b);
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
@@ -146,7 +146,7 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		internal override bool destroyedNow { get { return gameObject.destroyed || !(this is Transform || gameObject.components.Contains(this)); } }
+		internal override bool Destroyed { get { return gameObject.destroyed || !(this is Transform || gameObject.components.Contains(this)); } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
@@ -165,7 +165,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return this; } }
 		internal List<Component> components = new List<Component>();
 		internal bool active = true, destroyed;
-		internal override bool destroyedNow { get { return destroyed; } }
+		internal override bool Destroyed { get { return destroyed; } }
 
 		public GameObject(string name) : this(name, true) { }
 

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,15 +6,14 @@ public class EffectsTests
 	[Fact]
 	public void ExplosionPlacesACopyRemovedAfterItsLifetime()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter stdout = Console.Out;
-		Console.SetOut(log);
-		Scene.Open("MainGame");
-		Engine.Frame();
-		Program.Button("OnButtonAgain");
-		Engine.Frame();
-		Console.SetOut(stdout);
-		Assert.DoesNotContain("Multiple instances", log.ToString());
+		string log = Scene.Log(() =>
+		{
+			Scene.Open("MainGame");
+			Engine.Frame();
+			Program.Button("OnButtonAgain");
+			Engine.Frame();
+		});
+		Assert.DoesNotContain("Multiple instances", log);
 		SpecialEffectsScript effects = SpecialEffectsScript.Instance;
 		Renderer renderer = effects.fireEffect.GetComponent<Renderer>();
 		Assert.Equal("Galaxy", renderer.sortingLayerName);
@@ -29,10 +26,11 @@ public class EffectsTests
 		Engine.Wait(0.2f);
 		Assert.False(Scene.Shown("Explosion(Clone)"));
 
-		Console.SetOut(log);
-		new GameObject("Second").AddComponent<SpecialEffectsScript>().fireEffect = effects.fireEffect;
-		Engine.Frame();
-		Console.SetOut(stdout);
-		Assert.Contains("Error: Multiple instances", log.ToString());
+		log = Scene.Log(() =>
+		{
+			new GameObject("Second").AddComponent<SpecialEffectsScript>().fireEffect = effects.fireEffect;
+			Engine.Frame();
+		});
+		Assert.Contains("Error: Multiple instances", log);
 	}
 }

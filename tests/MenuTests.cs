@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -8,15 +6,14 @@ public class MenuTests
 	[Fact]
 	public void OpeningLogsLanguagePlacesLogoOnSecondFrameAndFollowsReachability()
 	{
-		StringWriter log = new StringWriter();
-		TextWriter stdout = Console.Out;
-		Console.SetOut(log);
 		StartScript.Langauge = null;
-		Scene.Open("Menu");
-		Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		Engine.Frame();
-		Console.SetOut(stdout);
-		Assert.Contains("Lang = " + Application.systemLanguage, log.ToString());
+		string log = Scene.Log(() =>
+		{
+			Scene.Open("Menu");
+			Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Engine.Frame();
+		});
+		Assert.Contains("Lang = " + Application.systemLanguage, log);
 		Assert.False(Scene.Shown("logo(Clone)"));
 		Assert.True(MenuScript.InternetExistFlag);
 		Engine.Frame();

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +24,16 @@ static class Scene
 	public static bool Shown(string path)
 	{
 		return GameObject.Find(path) != null;
+	}
+
+	// What the action writes to the console.
+	public static string Log(Action action)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter stdout = Console.Out;
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(stdout); }
+		return log.ToString();
 	}
 
 	// Taps the middle of a GUI rect, given as OnGUI gives it (y from the top).
