@@ -315,9 +315,9 @@ public class LevelSC_Script : MonoBehaviour
 		// are listed after higher ones in LCardsObj.
 		for(j=9;j>=0;j--)
 		{
-			// Starts at 1 to skip the empty border row and column; at most 52 cards fit in
-			// LCardsObj.
-			for (x=1;x<DefMaxY;x++)
+			// Starts at 1 to skip the empty border column; every row is scanned, as the flip puts
+			// an eighth layout row at row 0. At most 52 cards fit in LCardsObj.
+			for (x=0;x<DefMaxY;x++)
 			{
 				for(i=1; i<DefMaxX; i++)
 				{					

@@ -440,13 +440,6 @@ public class MenuScript : MonoBehaviour{
 		
 		
 		
-		MaxLevel[0] = 3;
-		MaxLevel[1] = 11;
-		MaxLevel[2] = 25;	
-		
-		for (Loop = 0; Loop < MaxLevel[sel]; Loop++){
-		RecordTime[Loop] = Loop*60 + 10.12f 		;
-		}
 		
 		
 	}
@@ -466,7 +459,7 @@ public class MenuScript : MonoBehaviour{
 		if(val < RecordTimeOne){		
 		Str = ""+"RecordTime0"+rep + "_"+rel;
 		
-		PlayerPrefs.SetFloat(Str,RecordTimeOne);
+		PlayerPrefs.SetFloat(Str,val);
 		}
 		
 
