@@ -149,8 +149,8 @@ public class LevelClassicScript : MonoBehaviour
 	{
 		int id = page * LCamPosMax;
 		
-		// Fills in the fifteen cells from InitMenuDialogObject; the loop count matches LCamPosMax.
-		for(int i=0;i<15;i++)
+		// Fills in the fifteen cells from InitMenuDialogObject.
+		for(int i=0;i<LCamPosMax;i++)
 		{
 			LCellsObjItemsText0[i].text = (string.Empty);
 			LCellsObjItemsText1[i].text = (string.Empty);
@@ -161,7 +161,7 @@ public class LevelClassicScript : MonoBehaviour
 			LCellsObjItems0[i,2].SetActive (true);
 		}
 
-		for(int i=0;i<15;i++)
+		for(int i=0;i<LCamPosMax;i++)
 		{
 			int j = id + i;
 			// Stops at the last level, so on the final page the remaining cells keep the blank
@@ -419,8 +419,6 @@ public class LevelClassicScript : MonoBehaviour
 	
 	float CaleLocPointY0(int rey)//0-15
 	{
-		rey = rey;
-				
 		float fPer2 = rey * 0.5f;
 		// DefMaxY / 2 is integer division, so with 9 rows it gives 4, not 4.5.
 		float xx = ( fPer2 - DefMaxY / 2 )* MasterStepY0;
@@ -489,7 +487,7 @@ public class LevelClassicScript : MonoBehaviour
 		MenuDialogObject = GameObject.Find("MenuDialog");	
 		MenuDialogObject.transform.position = new Vector3(0f, 0f, -10f);
 			
-		for(i=0;i<15;i++)
+		for(i=0;i<LCamPosMax;i++)
 		{			
 			// Cell objects have to be named Cells0 to Cells14 under MenuDialog/Canvas, or the
 			// lookup returns null and the next line throws.

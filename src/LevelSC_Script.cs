@@ -335,10 +335,9 @@ public class LevelSC_Script : MonoBehaviour
 	                pos = new Vector3(locx,locy,0);							
 											
 					objDef0 = Resources.Load("Level/Card01") as GameObject;	
-					quatAng.eulerAngles = new Vector3(0f,0f,0f); 
+					quatAng.eulerAngles = Vector3.zero; 
 					LCardsObj[rep,id] = Instantiate(objDef0,pos,quatAng) as GameObject;  
 					
-					quatAng.eulerAngles = new Vector3(0f,0f,0f); 
 					LCardsObj[rep,id].transform.parent = LCellsObj[rep].transform;	
 
 					LCardsObj[rep,id].transform.localScale = zz;	
@@ -428,8 +427,6 @@ public class LevelSC_Script : MonoBehaviour
 	
 	float CaleLocPointY0(int rey)//0-15
 	{
-		rey = rey;
-				
 		float fPer2 = rey * 0.5f;
 		float xx = ( fPer2 - DefMaxY / 2 )* MasterStepY0;
 		return (xx);
@@ -493,7 +490,7 @@ public class LevelSC_Script : MonoBehaviour
 		MenuDialogObject = GameObject.Find("MenuDialog");	
 		MenuDialogObject.transform.position = new Vector3(0f, 0f, -10f);
 			
-		for(i=0;i<4;i++)
+		for(i=0;i<LCamPosMax;i++)
 		{			
 			LCellsObj[i] = GameObject.Find("MenuDialog/Canvas/Cells0"+i);	
 			LCardsCount[i] = LCellsObj[i].transform.childCount;

@@ -65,7 +65,6 @@ public class LevelScript : MonoBehaviour {
 		LCamPosHeight = 0.0f;
 		for (int n=0;n<LCamPosMax;n++)
 		{
-			int n2 = n+1;
 			LCamManager[n] = GameObject.Find("L"+(n+1)+" Camera").GetComponent<Camera>();
 			// Rect fields are viewport fractions (0..1); multiplying by the screen size gives
 			// pixel bounds that CheckObjRay compares against the raw mouse position.
@@ -96,10 +95,10 @@ public class LevelScript : MonoBehaviour {
 	}
 	void CreateAllCube(int page)
 	{
-		int kai = page * LCamPosMax;
+		int id = page * LCamPosMax;
 		for (int n=0;n<LCamPosMax;n++)
 		{
-			int n2 = kai + n;
+			int n2 = id + n;
 			// Slots past the last level get -1 so their camera can show an empty preview on the
 			// final page.
 			if (n2 < MaxLevel[0])
@@ -166,7 +165,6 @@ public class LevelScript : MonoBehaviour {
 		case 9900:
 			LevelScript.RunStep = 9999;
 			Application.LoadLevel("Menu");
-			LevelScript.RunStep = 9999;
 			break;
 		}
 		if (Input.GetKeyDown (KeyCode.Escape))
@@ -189,9 +187,6 @@ public class LevelScript : MonoBehaviour {
 			mouseVector.z = 10;
 			// OnGUI runs Checkray first; it sets CheckRayTime to 0.2 on any collider hit, so a tap
 			// that lands on a 3D button is not also read here as a preview tap.
-			Vector3 v = Camera.main.ScreenToWorldPoint(mouseVector);
-			Vector2 touchObj = new Vector2(v.x,v.y);
-			
 			for (int n=0;n<LCamPosMax;n++)
 			{
 				if (mouseVector.x < LCamPosX[n])
@@ -231,11 +226,6 @@ public class LevelScript : MonoBehaviour {
 		{
 			string sName;
 			
-			Vector3 mouseVector = Input.mousePosition;
-			mouseVector.z = 10;
-			Vector3 v = Camera.main.ScreenToWorldPoint(mouseVector);
-			Vector2 touchObj = new Vector2(v.x,v.y);
-
 			_ray = _camPlayer.ScreenPointToRay (Input.mousePosition);		// スクリーン座標からRayを生成（Rayをカメラにする）
 			if (Physics.Raycast(_ray, out _rayhit, _fDistance)) 
 			{      // Rayを投げ、Rayがぶつかったオブジェクトの情報を_rayhitに入れる

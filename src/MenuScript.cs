@@ -177,22 +177,22 @@ public class MenuScript : MonoBehaviour{
 		
 		// At a width of 1920 this is 128 * 0.6 = 76.8, which the int cast truncates to 76.
 		tmp = (int)((128f*Scale2)*0.6f)	;
-		style0.fixedHeight =(float)tmp ; 
-		style1.fixedHeight =(float)tmp ;
-		style2.fixedHeight =(float)tmp ;
-		style3.fixedHeight =(float)tmp ;
-		style4.fixedHeight =(float)tmp ;
-		style5.fixedHeight =(float)tmp ;		
+		style0.fixedHeight =tmp ; 
+		style1.fixedHeight =tmp ;
+		style2.fixedHeight =tmp ;
+		style3.fixedHeight =tmp ;
+		style4.fixedHeight =tmp ;
+		style5.fixedHeight =tmp ;		
 	
 		
 		// At a width of 1920 this is 512 * 0.85 = 435.2, which truncates to 435.
 		tmp = (int)((512f*Scale2)*0.85f)	;
-		style0.fixedWidth =(float)tmp ; 
-		style1.fixedWidth =(float)tmp ;
-		style2.fixedWidth =(float)tmp ;
-		style3.fixedWidth =(float)tmp ;
-		style4.fixedWidth =(float)tmp ;
-		style5.fixedWidth =(float)tmp ;
+		style0.fixedWidth =tmp ; 
+		style1.fixedWidth =tmp ;
+		style2.fixedWidth =tmp ;
+		style3.fixedWidth =tmp ;
+		style4.fixedWidth =tmp ;
+		style5.fixedWidth =tmp ;
 		
 		// Centres the button column horizontally and starts it 1.55 button heights above the
 		// screen centre.
@@ -204,20 +204,20 @@ public class MenuScript : MonoBehaviour{
 		
 		tmp = (int)((128f*Scale2)*0.70f)	;
 		
-		style10.fixedHeight =(float)tmp ; 
-		style11.fixedHeight =(float)tmp ;
-		style20.fixedHeight =(float)tmp ;		
-		style21.fixedHeight =(float)tmp ;
-		style30.fixedHeight =(float)tmp ;
-		style31.fixedHeight =(float)tmp ;		
+		style10.fixedHeight =tmp ; 
+		style11.fixedHeight =tmp ;
+		style20.fixedHeight =tmp ;		
+		style21.fixedHeight =tmp ;
+		style30.fixedHeight =tmp ;
+		style31.fixedHeight =tmp ;		
 		
 		tmp = (int)((512f*Scale2)*0.70f)	;
-		style10.fixedWidth =(float)tmp ; 
-		style11.fixedWidth =(float)tmp ;
-		style20.fixedWidth =(float)tmp ;
-		style21.fixedWidth =(float)tmp ;
-		style30.fixedWidth =(float)tmp ;
-		style31.fixedWidth =(float)tmp ;		
+		style10.fixedWidth =tmp ; 
+		style11.fixedWidth =tmp ;
+		style20.fixedWidth =tmp ;
+		style21.fixedWidth =tmp ;
+		style30.fixedWidth =tmp ;
+		style31.fixedWidth =tmp ;		
 		
 		MainPage2Startx = Screen.width*0.5f - style10.fixedWidth*0.5f;		
 		MainPage2Starty = Screen.height*0.5f - style10.fixedHeight*1.45f;	
@@ -310,8 +310,6 @@ public class MenuScript : MonoBehaviour{
 		
 		
 		case 1:
-			Vector3 TmpVec = new Vector3(0f,0f,0f);
-			
 		Vector3 TextPos = new Vector3(0.2f, 1.25f, 2.0f);
 
 		// This needs a Resources/Menu/logo prefab. Instantiate cannot work on a null result.
@@ -319,7 +317,7 @@ public class MenuScript : MonoBehaviour{
 
 		
 		TextSlides0 = ((GameObject)Instantiate(ppre, TextPos, quatAng));
-		TextSlides0.transform.eulerAngles = TmpVec;	
+		TextSlides0.transform.eulerAngles = Vector3.zero;	
 		RunStep ++;
 		
 		break;
@@ -401,7 +399,7 @@ public class MenuScript : MonoBehaviour{
 		
 		
 		// These key names must match the ones written in WriteRecord.
-		string Str = ""+"MaxLevel"+sel;
+		string Str = "MaxLevel"+sel;
 		
 		Debug.Log("str =" + Str); 
 		
@@ -427,7 +425,7 @@ public class MenuScript : MonoBehaviour{
 		for (Loop = 0; Loop < 25; Loop++){
 		
 			int dp = Loop + offset;
-			Str = ""+"RecordTime0"+sel + "_"+dp;
+			Str = "RecordTime0"+sel + "_"+dp;
 			
 			
 			
@@ -450,14 +448,14 @@ public class MenuScript : MonoBehaviour{
 		string Str;
 	
 		if(rel >= MaxLevel[rep]){
-		Str = ""+"MaxLevel"+rep;
+		Str = "MaxLevel"+rep;
 		
 		
 		PlayerPrefs.SetInt(Str,rel);
 		}
 		
 		if(val < RecordTimeOne){		
-		Str = ""+"RecordTime0"+rep + "_"+rel;
+		Str = "RecordTime0"+rep + "_"+rel;
 		
 		PlayerPrefs.SetFloat(Str,val);
 		}
@@ -529,8 +527,8 @@ public class MenuScript : MonoBehaviour{
 			float Dwidth2 = Screen.width*0.75f;
 			
 			float Dwidth = Dwidth2/2;
-			float ratio = (float)myGUI_Dialog_Help.width / Dwidth2;
-			float Dheight = (float)myGUI_Dialog_Help.height / ratio;
+			float ratio = myGUI_Dialog_Help.width / Dwidth2;
+			float Dheight = myGUI_Dialog_Help.height / ratio;
             if (GUI.Button(new Rect(Screen.width * 0.5f - Dwidth,Screen.height*0.5f - Dheight / 2,Dwidth2,Dheight), string.Empty, gs_Dialog_Help))
             {
             }		
@@ -546,7 +544,7 @@ public class MenuScript : MonoBehaviour{
 	void WriteRecord_AdsWorkFlag (int val){
 
 		
-		string Str = "" + "AdsWorkFlag";
+		string Str = "AdsWorkFlag";
 		
 
 		

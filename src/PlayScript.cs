@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -71,6 +70,10 @@ public class PlayScript : MonoBehaviour
 
     private Vector3 touchStart;
 
+    /// <summary>
+    /// Scene changes are deferred: OnGUI and button handlers only set SelMenuFunction, and Update
+    /// performs the load on its next pass.
+    /// </summary>
     private int SelMenuFunction;
     private bool QuitMode;
     private bool InternetExistFlag;
@@ -112,11 +115,6 @@ public class PlayScript : MonoBehaviour
     private GameObject FinalGuiObjLight;
     private GameObject FinalGuiObjGameOver;
     private Text FinalGuiObjCompleteText;
-    /// <summary>
-    /// Scene changes are deferred: OnGUI and button handlers only set SelMenuFunction, and Update
-    /// performs the load on its next pass.
-    /// </summary>
-    private static Dictionary<string, int> cw;
 
 
     void Awake()
@@ -130,8 +128,8 @@ public class PlayScript : MonoBehaviour
         // larger buttons and a fixed camera size.
         RateWH = (float)Screen.width / Screen.height;
 
-        ScaleRateX = ((float)Screen.width / 1920.0f);
-        ScaleRateY = ((float)Screen.height / 1080.0f);
+        ScaleRateX = Screen.width / 1920.0f;
+        ScaleRateY = Screen.height / 1080.0f;
 
 
         SelLevel0 = MenuScript.SelLevel;
@@ -424,8 +422,7 @@ public class PlayScript : MonoBehaviour
                     FinalGuiObjLight = tr.gameObject;
                     break;
                 case "TextComplete":
-                    GameObject x1 = tr.gameObject;
-                    FinalGuiObjCompleteText = (Text)x1.gameObject.GetComponent(typeof(Text));
+                    FinalGuiObjCompleteText = (Text)tr.gameObject.GetComponent(typeof(Text));
                     break;
             }
         }
@@ -476,7 +473,6 @@ public class PlayScript : MonoBehaviour
 
         // Raycasting is done here, so taps are checked once per GUI event rather than once per
         // frame.
-        int SelLevel = SelLevel1;
         if (GameOverType == 0)
         {
             Checkray();
@@ -549,9 +545,8 @@ public class PlayScript : MonoBehaviour
     }
     public void WriteSetting()
      {
-        int SS;
-        if (!SelSound) SS = 1; else SS = 0;
-        int SelSoundMode = SS;
+        int SelSoundMode;
+        if (!SelSound) SelSoundMode = 1; else SelSoundMode = 0;
 
 		PlayerPrefs.SetInt ("SelSound", SelSoundMode);
 	}
